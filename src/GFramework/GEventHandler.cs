@@ -1,0 +1,4 @@
+namespace GFramework
+{
+	public delegate void GEventHandler(GEventArgs args);
+}

@@ -1,0 +1,10 @@
+namespace GFramework
+{
+	public enum ParagraphAlign
+	{
+		Left,
+		Center,
+		Right,
+		Justify
+	}
+}

@@ -1,0 +1,14 @@
+namespace GFramework.View.Text
+{
+	public class GAnchorClickEventData
+	{
+		public GAnchorClickEventData(string href)
+		{
+			Href = href;
+			Text = string.Empty;
+		}
+
+		public string Text { get; internal set; }
+		public string Href { get; private set; }
+	}
+}

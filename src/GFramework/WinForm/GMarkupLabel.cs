@@ -1,0 +1,215 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Text;
+using System.IO;
+using System.Windows.Forms;
+using System.Xml;
+
+using GFramework.View.Text;
+
+namespace GFramework.WinForm
+{
+	public class GMarkupLabel : Control
+	{
+		private static readonly StringFormat m_Format = new StringFormat(StringFormat.GenericTypographic) { FormatFlags = StringFormatFlags.MeasureTrailingSpaces };
+		private static readonly Graphics m_Measure = Graphics.FromImage(new Bitmap(1, 1));
+		private List<GTextWord> m_Words = new List<GTextWord>();
+		private ParagraphAlign m_ParagraphAlign;
+		private TextRenderingHint m_RenderingHint;
+
+		public event GEventHandler AnchorClicked;
+
+		public ParagraphAlign ParagraphAlign
+		{
+			get
+			{
+				return m_ParagraphAlign;
+			}
+			set
+			{
+				m_ParagraphAlign = value;
+				LayoutWords();
+			}
+		}
+		public TextRenderingHint RenderingHint
+		{
+			get
+			{
+				return m_RenderingHint;
+			}
+			set
+			{
+				m_RenderingHint = value;
+				LayoutWords();
+			}
+		}
+
+		protected override void OnTextChanged(EventArgs e)
+		{
+			base.OnTextChanged(e);
+			ParseMarkup();
+			LayoutWords();
+		}
+		protected override void OnSizeChanged(EventArgs e)
+		{
+			base.OnSizeChanged(e);
+			LayoutWords();
+		}
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			e.Graphics.TextRenderingHint = m_RenderingHint;
+			foreach (GTextWord AWord in m_Words)
+			{
+				using (Brush TheBrush = new SolidBrush(AWord.Color))
+				{
+					e.Graphics.DrawString(AWord.Text, AWord.Font, TheBrush, AWord.Bounds.Location, m_Format);
+				}
+			}
+		}
+
+		private void ParseMarkup()
+		{
+			m_Words.Clear();
+			GTextWord TheBase = new GTextWord();
+			TheBase.Font = Font;
+			TheBase.Color = ForeColor;
+			Stack<GTextWord> TheStyles = new Stack<GTextWord>();
+			TheStyles.Push(TheBase);
+			bool TheSpace = false;
+			try
+			{
+				XmlReader TheReader = XmlReader.Create(new StringReader(Text), new XmlReaderSettings { ConformanceLevel = ConformanceLevel.Fragment });
+				while (TheReader.Read())
+				{
+					XmlNodeType TheType = TheReader.NodeType;
+					if (TheType == XmlNodeType.Element)
+					{
+						GTextWord TheStyle = TheStyles.Peek().Clone();
+						string TheColor = TheReader.GetAttribute("color");
+						string TheSize = TheReader.GetAttribute("size");
+						if (TheReader.Name == "font")
+						{
+							TheStyle.Font = new Font(TheReader.GetAttribute("face") ?? TheStyle.Font.FontFamily.Name, TheSize == null ? TheStyle.Font.Size : float.Parse(TheSize), TheStyle.Font.Style);
+							if (TheColor != null)
+							{
+								TheStyle.Color = ColorTranslator.FromHtml(TheColor);
+							}
+						}
+						else if (TheReader.Name == "b")
+						{
+							TheStyle.Font = new Font(TheStyle.Font, TheStyle.Font.Style | FontStyle.Bold);
+						}
+						if (!TheReader.IsEmptyElement)
+						{
+							TheStyles.Push(TheStyle);
+						}
+					}
+					else if (TheType == XmlNodeType.EndElement)
+					{
+						TheStyles.Pop();
+					}
+					else if (TheType == XmlNodeType.Text || TheType == XmlNodeType.Whitespace || TheType == XmlNodeType.SignificantWhitespace)
+					{
+						TheSpace = AddWords(TheReader.Value, TheStyles.Peek(), TheSpace);
+					}
+				}
+			}
+			catch (XmlException)
+			{
+				m_Words.Clear();
+				AddWords(Text, TheBase, false);
+			}
+		}
+		private bool AddWords(string text, GTextWord style, bool space)
+		{
+			string[] TheParts = text.Split((char[])null);
+			for (int i = 0; i < TheParts.Length; i++)
+			{
+				space |= i > 0;
+				if (TheParts[i].Length > 0)
+				{
+					GTextWord TheWord = style.Clone();
+					TheWord.Text = TheParts[i];
+					TheWord.SpaceBefore = space;
+					m_Words.Add(TheWord);
+					space = false;
+				}
+			}
+			return space;
+		}
+		private void LayoutWords()
+		{
+			float TheWidth = ClientSize.Width - Padding.Horizontal;
+			float TheTop = Padding.Top;
+			float TheX = 0;
+			int TheLineStart = 0;
+			m_Measure.TextRenderingHint = m_RenderingHint;
+			for (int i = 0; i < m_Words.Count; i++)
+			{
+				GTextWord TheWord = m_Words[i];
+				TheWord.Bounds.Size = m_Measure.MeasureString(TheWord.Text, TheWord.Font, PointF.Empty, m_Format);
+				float TheSpace = i > TheLineStart && TheWord.SpaceBefore ? m_Measure.MeasureString(" ", TheWord.Font, PointF.Empty, m_Format).Width : 0;
+				if (i > TheLineStart && TheX + TheSpace + TheWord.Bounds.Width > TheWidth)
+				{
+					int TheBreak = i;
+					while (TheBreak > TheLineStart && !m_Words[TheBreak].SpaceBefore)
+					{
+						TheBreak--;
+					}
+					if (TheBreak > TheLineStart)
+					{
+						TheTop = PlaceLine(TheLineStart, TheBreak, TheWidth, TheTop, false);
+						TheLineStart = TheBreak;
+						TheX = 0;
+						i = TheBreak - 1;
+						continue;
+					}
+				}
+				TheWord.Bounds.X = TheX + TheSpace;
+				TheX = TheWord.Bounds.Right;
+			}
+			PlaceLine(TheLineStart, m_Words.Count, TheWidth, TheTop, true);
+			Invalidate();
+		}
+		private float PlaceLine(int start, int end, float width, float top, bool last)
+		{
+			float TheHeight = 0;
+			int TheGaps = 0;
+			for (int i = start; i < end; i++)
+			{
+				TheHeight = Math.Max(TheHeight, m_Words[i].Bounds.Height);
+				if (i > start && m_Words[i].SpaceBefore)
+				{
+					TheGaps++;
+				}
+			}
+			float TheFree = end > start ? width - m_Words[end - 1].Bounds.Right : 0;
+			float TheShift = Padding.Left;
+			float TheGap = 0;
+			if (m_ParagraphAlign == ParagraphAlign.Center)
+			{
+				TheShift += TheFree / 2;
+			}
+			else if (m_ParagraphAlign == ParagraphAlign.Right)
+			{
+				TheShift += TheFree;
+			}
+			else if (m_ParagraphAlign == ParagraphAlign.Justify && !last && TheGaps > 0)
+			{
+				TheGap = TheFree / TheGaps;
+			}
+			for (int i = start; i < end; i++)
+			{
+				if (i > start && m_Words[i].SpaceBefore)
+				{
+					TheShift += TheGap;
+				}
+				m_Words[i].Bounds.X += TheShift;
+				m_Words[i].Bounds.Y = top + TheHeight - m_Words[i].Bounds.Height;
+			}
+			return top + TheHeight;
+		}
+	}
+}
