@@ -95,5 +95,23 @@ namespace GFramework.Tests
 			Assert.True(Ink(Draw(TheLabel, "<b>open")).Width > Ink(Draw(TheLabel, "open")).Width);
 			Assert.Equal(Rectangle.Empty, Ink(Draw(TheLabel, "")));
 		}
+
+		[Fact]
+		public void ShadowIsDrawnBesideTheTextInItsColor()
+		{
+			Bitmap TheBitmap = Draw(NewLabel(200), "<shadow color='red'>W</shadow>");
+			Assert.True(Find(TheBitmap, AColor => AColor.R > 200 && AColor.G < 60).Right > Ink(TheBitmap).Right);
+		}
+
+		[Fact]
+		public void BlurredShadowIsSpreadAndLighterThanSolid()
+		{
+			GMarkupLabel TheLabel = NewLabel(200);
+			Bitmap TheSolid = Draw(TheLabel, "<shadow><font color='white'>W</font></shadow>");
+			Bitmap TheBlurred = Draw(TheLabel, "<shadow style='blurred'><font color='white'>W</font></shadow>");
+			Assert.True(Find(TheBlurred, AColor => AColor.R < 250).Width > Find(TheSolid, AColor => AColor.R < 250).Width);
+			Assert.Equal(Rectangle.Empty, Find(TheBlurred, AColor => AColor.R < 150));
+			Assert.NotEqual(Rectangle.Empty, Find(TheSolid, AColor => AColor.R < 150));
+		}
 	}
 }

@@ -62,6 +62,20 @@ namespace GFramework.WinForm
 			e.Graphics.TextRenderingHint = m_RenderingHint;
 			foreach (GTextWord AWord in m_Words)
 			{
+				if (!AWord.ShadowColor.IsEmpty)
+				{
+					int TheSpread = AWord.Blurred ? 1 : 0;
+					using (Brush TheShadow = new SolidBrush(Color.FromArgb(AWord.Blurred ? 40 : 255, AWord.ShadowColor)))
+					{
+						for (int x = -TheSpread; x <= TheSpread; x++)
+						{
+							for (int y = -TheSpread; y <= TheSpread; y++)
+							{
+								e.Graphics.DrawString(AWord.Text, AWord.Font, TheShadow, AWord.Bounds.X + 2 + x, AWord.Bounds.Y + 2 + y, m_Format);
+							}
+						}
+					}
+				}
 				using (Brush TheBrush = new SolidBrush(AWord.Color))
 				{
 					e.Graphics.DrawString(AWord.Text, AWord.Font, TheBrush, AWord.Bounds.Location, m_Format);
@@ -100,6 +114,11 @@ namespace GFramework.WinForm
 						else if (TheReader.Name == "b")
 						{
 							TheStyle.Font = new Font(TheStyle.Font, TheStyle.Font.Style | FontStyle.Bold);
+						}
+						else if (TheReader.Name == "shadow")
+						{
+							TheStyle.ShadowColor = TheColor == null ? Color.Gray : ColorTranslator.FromHtml(TheColor);
+							TheStyle.Blurred = TheReader.GetAttribute("style") == "blurred";
 						}
 						if (!TheReader.IsEmptyElement)
 						{

@@ -7,6 +7,8 @@ namespace GFramework.View.Text
 		public string Text;
 		public Font Font;
 		public Color Color;
+		public Color ShadowColor;
+		public bool Blurred;
 		public bool SpaceBefore;
 		public RectangleF Bounds;
 
