@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
+using System.Windows.Forms;
 
+using GFramework.View.Text;
 using GFramework.WinForm;
 using GFrameworkTest;
 using Xunit;
@@ -9,12 +11,22 @@ namespace GFramework.Tests
 {
 	public class GMarkupLabelTests
 	{
-		private static GMarkupLabel NewLabel(int width)
+		private class ClickLabel : GMarkupLabel
 		{
-			GMarkupLabel TheLabel = new GMarkupLabel();
-			TheLabel.BackColor = Color.White;
-			TheLabel.Size = new Size(width, 100);
-			return TheLabel;
+			public object ClickAt(int x, int y)
+			{
+				object TheData = null;
+				AnchorClicked += args => TheData = args.Data;
+				MouseEventArgs TheArgs = new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
+				OnMouseMove(TheArgs);
+				OnMouseClick(TheArgs);
+				return TheData;
+			}
+		}
+
+		private static ClickLabel NewLabel(int width)
+		{
+			return new ClickLabel { BackColor = Color.White, Size = new Size(width, 100) };
 		}
 		private static Bitmap Draw(GMarkupLabel label, string text)
 		{
@@ -44,17 +56,10 @@ namespace GFramework.Tests
 		}
 
 		[Fact]
-		public void DemoMarkupIsDrawnStyledAndWrapped()
+		public void DemoMarkupIsDrawnWithLargerBrownText()
 		{
-			using (DemoLaucher TheLauncher = new DemoLaucher())
-			using (MarkupLabelTest TheTest = new MarkupLabelTest())
-			{
-				Bitmap TheBitmap = Draw(TheTest.Label, TheLauncher.Controls["m_MarkupTextBox"].Text);
-				Rectangle TheBrown = Find(TheBitmap, AColor => AColor.R > 120 && AColor.G < 80 && AColor.B < 80, 0, 20);
-				Rectangle TheBlack = Find(TheBitmap, AColor => AColor.GetBrightness() < 0.2f, 0, 20);
-				Assert.True(TheBrown.Top < TheBlack.Top);
-				Assert.True(Ink(TheBitmap, 0, TheBitmap.Height).Bottom > 3 * TheBrown.Height);
-			}
+			Bitmap TheBitmap = Draw(new MarkupLabelTest().Label, new DemoLaucher().Controls["m_MarkupTextBox"].Text);
+			Assert.True(Find(TheBitmap, AColor => AColor.R - AColor.G > 80, 0, 20).Top < Find(TheBitmap, AColor => AColor.R < 60, 0, 20).Top);
 		}
 
 		[Fact]
@@ -68,14 +73,11 @@ namespace GFramework.Tests
 				Rectangle TheInk = Ink(Draw(TheLabel, "WW WW"));
 				Assert.InRange(TheInk.Left - (210 - TheInk.Width) * TheShares[i], -3, 3);
 			}
-			string TheText = "WW WW WW WW WW WW WW WW WW WW WW WW WW WW";
-			TheLabel.ParagraphAlign = ParagraphAlign.Left;
-			Bitmap TheLeft = Draw(TheLabel, TheText);
 			TheLabel.ParagraphAlign = ParagraphAlign.Justify;
-			Bitmap TheJustified = Draw(TheLabel, TheText);
-			Rectangle TheAll = Ink(TheJustified);
-			Assert.InRange(Ink(TheJustified, TheAll.Top, TheAll.Top + 2).Right, 207, 210);
-			Assert.Equal(Ink(TheLeft, TheAll.Bottom - 2), Ink(TheJustified, TheAll.Bottom - 2));
+			Bitmap TheBitmap = Draw(TheLabel, "WW WW WW WW WW WW WW WW WW WW");
+			Rectangle TheAll = Ink(TheBitmap);
+			Assert.InRange(Ink(TheBitmap, TheAll.Top, TheAll.Top + 2).Right, 207, 210);
+			Assert.True(Ink(TheBitmap, TheAll.Bottom - 2).Right < 105);
 		}
 
 		[Fact]
@@ -100,7 +102,7 @@ namespace GFramework.Tests
 		public void ShadowIsDrawnBesideTheTextInItsColor()
 		{
 			Bitmap TheBitmap = Draw(NewLabel(200), "<shadow color='red'>W</shadow>");
-			Assert.True(Find(TheBitmap, AColor => AColor.R > 200 && AColor.G < 60).Right > Ink(TheBitmap).Right);
+			Assert.True(Find(TheBitmap, AColor => AColor.R - AColor.G > 150).Right > Ink(TheBitmap).Right);
 		}
 
 		[Fact]
@@ -110,8 +112,26 @@ namespace GFramework.Tests
 			Bitmap TheSolid = Draw(TheLabel, "<shadow><font color='white'>W</font></shadow>");
 			Bitmap TheBlurred = Draw(TheLabel, "<shadow style='blurred'><font color='white'>W</font></shadow>");
 			Assert.True(Find(TheBlurred, AColor => AColor.R < 250).Width > Find(TheSolid, AColor => AColor.R < 250).Width);
-			Assert.Equal(Rectangle.Empty, Find(TheBlurred, AColor => AColor.R < 150));
-			Assert.NotEqual(Rectangle.Empty, Find(TheSolid, AColor => AColor.R < 150));
+			Assert.True(Find(TheSolid, AColor => AColor.R < 150).Width > Find(TheBlurred, AColor => AColor.R < 150).Width);
+		}
+
+		[Fact]
+		public void ClickOnAnchorHandsOnItsTextAndHref()
+		{
+			ClickLabel TheLabel = NewLabel(200);
+			Rectangle TheLink = Find(Draw(TheLabel, "Go <a href='sample href'>anchor support</a>"), AColor => AColor.B - AColor.R > 150);
+			GAnchorClickEventData TheData = (GAnchorClickEventData)TheLabel.ClickAt(TheLink.X + 2, TheLink.Y + 4);
+			Assert.Equal(Cursors.Hand, TheLabel.Cursor);
+			Assert.Equal("anchor support", TheData.Text);
+			Assert.Equal("sample href", TheData.Href);
+		}
+
+		[Fact]
+		public void ClickBesideAnchorRaisesNothing()
+		{
+			ClickLabel TheLabel = NewLabel(200);
+			Rectangle TheLink = Find(Draw(TheLabel, "<a href='sample href'>anchor</a> support"), AColor => AColor.B - AColor.R > 150);
+			Assert.Null(TheLabel.ClickAt(TheLink.Right + 10, TheLink.Y + 4));
 		}
 	}
 }

@@ -8,7 +8,6 @@ namespace GFrameworkTest
 		[STAThread]
 		static void Main()
 		{
-			Application.EnableVisualStyles();
 			Application.Run(new DemoLaucher());
 		}
 	}

@@ -17,6 +17,7 @@ namespace GFramework.WinForm
 		private List<GTextWord> m_Words = new List<GTextWord>();
 		private ParagraphAlign m_ParagraphAlign;
 		private TextRenderingHint m_RenderingHint;
+		private GAnchorClickEventData m_HoverAnchor;
 
 		public event GEventHandler AnchorClicked;
 
@@ -56,6 +57,32 @@ namespace GFramework.WinForm
 			base.OnSizeChanged(e);
 			LayoutWords();
 		}
+		protected override void OnMouseMove(MouseEventArgs e)
+		{
+			base.OnMouseMove(e);
+			GAnchorClickEventData TheAnchor = null;
+			foreach (GTextWord AWord in m_Words)
+			{
+				if (AWord.Bounds.Contains(e.Location))
+				{
+					TheAnchor = AWord.Anchor;
+				}
+			}
+			SetHoverAnchor(TheAnchor);
+		}
+		protected override void OnMouseLeave(EventArgs e)
+		{
+			base.OnMouseLeave(e);
+			SetHoverAnchor(null);
+		}
+		protected override void OnMouseClick(MouseEventArgs e)
+		{
+			base.OnMouseClick(e);
+			if (e.Button == MouseButtons.Left && m_HoverAnchor != null && AnchorClicked != null)
+			{
+				AnchorClicked(new GEventArgs(m_HoverAnchor));
+			}
+		}
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
@@ -64,33 +91,39 @@ namespace GFramework.WinForm
 			{
 				if (!AWord.ShadowColor.IsEmpty)
 				{
-					int TheSpread = AWord.Blurred ? 1 : 0;
 					using (Brush TheShadow = new SolidBrush(Color.FromArgb(AWord.Blurred ? 40 : 255, AWord.ShadowColor)))
 					{
-						for (int x = -TheSpread; x <= TheSpread; x++)
+						for (int i = AWord.Blurred ? 0 : 4; i < (AWord.Blurred ? 9 : 5); i++)
 						{
-							for (int y = -TheSpread; y <= TheSpread; y++)
-							{
-								e.Graphics.DrawString(AWord.Text, AWord.Font, TheShadow, AWord.Bounds.X + 2 + x, AWord.Bounds.Y + 2 + y, m_Format);
-							}
+							e.Graphics.DrawString(AWord.Text, AWord.Font, TheShadow, AWord.Bounds.X + 1 + i % 3, AWord.Bounds.Y + 1 + i / 3, m_Format);
 						}
 					}
 				}
 				using (Brush TheBrush = new SolidBrush(AWord.Color))
 				{
 					e.Graphics.DrawString(AWord.Text, AWord.Font, TheBrush, AWord.Bounds.Location, m_Format);
+					if (AWord.Anchor != null && AWord.Anchor == m_HoverAnchor)
+					{
+						e.Graphics.FillRectangle(TheBrush, AWord.Bounds.X, AWord.Bounds.Bottom - 2, AWord.Bounds.Width, 1);
+					}
 				}
 			}
 		}
 
+		private void SetHoverAnchor(GAnchorClickEventData anchor)
+		{
+			if (anchor != m_HoverAnchor)
+			{
+				m_HoverAnchor = anchor;
+				Cursor = anchor == null ? Cursors.Default : Cursors.Hand;
+				Invalidate();
+			}
+		}
 		private void ParseMarkup()
 		{
 			m_Words.Clear();
-			GTextWord TheBase = new GTextWord();
-			TheBase.Font = Font;
-			TheBase.Color = ForeColor;
-			Stack<GTextWord> TheStyles = new Stack<GTextWord>();
-			TheStyles.Push(TheBase);
+			GTextWord TheBase = new GTextWord { Font = Font, Color = ForeColor };
+			Stack<GTextWord> TheStyles = new Stack<GTextWord>(new[] { TheBase });
 			bool TheSpace = false;
 			try
 			{
@@ -106,10 +139,7 @@ namespace GFramework.WinForm
 						if (TheReader.Name == "font")
 						{
 							TheStyle.Font = new Font(TheReader.GetAttribute("face") ?? TheStyle.Font.FontFamily.Name, TheSize == null ? TheStyle.Font.Size : float.Parse(TheSize), TheStyle.Font.Style);
-							if (TheColor != null)
-							{
-								TheStyle.Color = ColorTranslator.FromHtml(TheColor);
-							}
+							TheStyle.Color = TheColor == null ? TheStyle.Color : ColorTranslator.FromHtml(TheColor);
 						}
 						else if (TheReader.Name == "b")
 						{
@@ -120,6 +150,11 @@ namespace GFramework.WinForm
 							TheStyle.ShadowColor = TheColor == null ? Color.Gray : ColorTranslator.FromHtml(TheColor);
 							TheStyle.Blurred = TheReader.GetAttribute("style") == "blurred";
 						}
+						else if (TheReader.Name == "a")
+						{
+							TheStyle.Anchor = new GAnchorClickEventData(TheReader.GetAttribute("href"));
+							TheStyle.Color = Color.Blue;
+						}
 						if (!TheReader.IsEmptyElement)
 						{
 							TheStyles.Push(TheStyle);
@@ -129,7 +164,7 @@ namespace GFramework.WinForm
 					{
 						TheStyles.Pop();
 					}
-					else if (TheType == XmlNodeType.Text || TheType == XmlNodeType.Whitespace || TheType == XmlNodeType.SignificantWhitespace)
+					else if (TheType == XmlNodeType.Text || TheType == XmlNodeType.Whitespace)
 					{
 						TheSpace = AddWords(TheReader.Value, TheStyles.Peek(), TheSpace);
 					}
@@ -143,6 +178,10 @@ namespace GFramework.WinForm
 		}
 		private bool AddWords(string text, GTextWord style, bool space)
 		{
+			if (style.Anchor != null)
+			{
+				style.Anchor.Text += text;
+			}
 			string[] TheParts = text.Split((char[])null);
 			for (int i = 0; i < TheParts.Length; i++)
 			{
@@ -170,7 +209,7 @@ namespace GFramework.WinForm
 				GTextWord TheWord = m_Words[i];
 				TheWord.Bounds.Size = m_Measure.MeasureString(TheWord.Text, TheWord.Font, PointF.Empty, m_Format);
 				float TheSpace = i > TheLineStart && TheWord.SpaceBefore ? m_Measure.MeasureString(" ", TheWord.Font, PointF.Empty, m_Format).Width : 0;
-				if (i > TheLineStart && TheX + TheSpace + TheWord.Bounds.Width > TheWidth)
+				if (TheX + TheSpace + TheWord.Bounds.Width > TheWidth)
 				{
 					int TheBreak = i;
 					while (TheBreak > TheLineStart && !m_Words[TheBreak].SpaceBefore)
@@ -205,20 +244,8 @@ namespace GFramework.WinForm
 				}
 			}
 			float TheFree = end > start ? width - m_Words[end - 1].Bounds.Right : 0;
-			float TheShift = Padding.Left;
-			float TheGap = 0;
-			if (m_ParagraphAlign == ParagraphAlign.Center)
-			{
-				TheShift += TheFree / 2;
-			}
-			else if (m_ParagraphAlign == ParagraphAlign.Right)
-			{
-				TheShift += TheFree;
-			}
-			else if (m_ParagraphAlign == ParagraphAlign.Justify && !last && TheGaps > 0)
-			{
-				TheGap = TheFree / TheGaps;
-			}
+			float TheShift = Padding.Left + (m_ParagraphAlign == ParagraphAlign.Center ? TheFree / 2 : m_ParagraphAlign == ParagraphAlign.Right ? TheFree : 0);
+			float TheGap = m_ParagraphAlign == ParagraphAlign.Justify && !last ? TheFree / TheGaps : 0;
 			for (int i = start; i < end; i++)
 			{
 				if (i > start && m_Words[i].SpaceBefore)

@@ -5,7 +5,6 @@ namespace GFramework.View.Text
 		public GAnchorClickEventData(string href)
 		{
 			Href = href;
-			Text = string.Empty;
 		}
 
 		public string Text { get; internal set; }

@@ -9,6 +9,7 @@ namespace GFramework.View.Text
 		public Color Color;
 		public Color ShadowColor;
 		public bool Blurred;
+		public GAnchorClickEventData Anchor;
 		public bool SpaceBefore;
 		public RectangleF Bounds;
 
