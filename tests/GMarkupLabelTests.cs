@@ -13,14 +13,14 @@ namespace GFramework.Tests
 	{
 		private class ClickLabel : GMarkupLabel
 		{
-			public object ClickAt(int x, int y)
+			public GEventArgs ClickAt(int x, int y)
 			{
-				object TheData = null;
-				AnchorClicked += args => TheData = args.Data;
-				MouseEventArgs TheArgs = new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
-				OnMouseMove(TheArgs);
-				OnMouseClick(TheArgs);
-				return TheData;
+				GEventArgs TheArgs = null;
+				AnchorClicked += args => TheArgs = args;
+				MouseEventArgs TheMouse = new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
+				OnMouseMove(TheMouse);
+				OnMouseClick(TheMouse);
+				return TheArgs;
 			}
 		}
 
@@ -116,22 +116,17 @@ namespace GFramework.Tests
 		}
 
 		[Fact]
-		public void ClickOnAnchorHandsOnItsTextAndHref()
+		public void HoverAndClickActOnAnchorOnly()
 		{
 			ClickLabel TheLabel = NewLabel(200);
 			Rectangle TheLink = Find(Draw(TheLabel, "Go <a href='sample href'>anchor support</a>"), AColor => AColor.B - AColor.R > 150);
-			GAnchorClickEventData TheData = (GAnchorClickEventData)TheLabel.ClickAt(TheLink.X + 2, TheLink.Y + 4);
+			GAnchorClickEventData TheData = (GAnchorClickEventData)TheLabel.ClickAt(TheLink.X + 2, TheLink.Y + 4).Data;
 			Assert.Equal(Cursors.Hand, TheLabel.Cursor);
+			Assert.True(Find(Draw(TheLabel, TheLabel.Text), AColor => AColor.B - AColor.R > 150, TheLink.Bottom - 2).Width > TheLink.Width / 2);
 			Assert.Equal("anchor support", TheData.Text);
 			Assert.Equal("sample href", TheData.Href);
-		}
-
-		[Fact]
-		public void ClickBesideAnchorRaisesNothing()
-		{
-			ClickLabel TheLabel = NewLabel(200);
-			Rectangle TheLink = Find(Draw(TheLabel, "<a href='sample href'>anchor</a> support"), AColor => AColor.B - AColor.R > 150);
-			Assert.Null(TheLabel.ClickAt(TheLink.Right + 10, TheLink.Y + 4));
+			Assert.Null(TheLabel.ClickAt(TheLink.X - 15, TheLink.Y + 4));
+			Assert.Equal(Cursors.Default, TheLabel.Cursor);
 		}
 	}
 }
