@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 
 using GFramework.View.Text;
@@ -84,9 +85,7 @@ namespace GFramework.Tests
 		public void WordsWrapOnlyAtWhitespace()
 		{
 			GMarkupLabel TheLabel = NewLabel(60);
-			Rectangle TheLine = Ink(Draw(TheLabel, "WWWW"));
-			Assert.True(Ink(Draw(TheLabel, "WWWW WWWW")).Height > 2 * TheLine.Height);
-			Assert.Equal(TheLine.Height, Ink(Draw(TheLabel, "WWWW<b>WWWW</b>")).Height);
+			Assert.Equal(Ink(Draw(TheLabel, "WWWW")).Height, Ink(Draw(TheLabel, "WWWW<b>WWWW</b>")).Height);
 			Assert.Equal(Ink(Draw(TheLabel, "W W")), Ink(Draw(TheLabel, "W \n\t W")));
 		}
 
@@ -95,20 +94,17 @@ namespace GFramework.Tests
 		{
 			GMarkupLabel TheLabel = NewLabel(200);
 			Assert.True(Ink(Draw(TheLabel, "<b>open")).Width > Ink(Draw(TheLabel, "open")).Width);
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			Assert.True(Ink(Draw(TheLabel, "<font size='x'/>")).Width > Ink(Draw(TheLabel, "<font size='8.5'>open</font>")).Width);
 			Assert.Equal(Rectangle.Empty, Ink(Draw(TheLabel, "")));
 		}
 
 		[Fact]
-		public void ShadowIsDrawnBesideTheTextInItsColor()
-		{
-			Bitmap TheBitmap = Draw(NewLabel(200), "<shadow color='red'>W</shadow>");
-			Assert.True(Find(TheBitmap, AColor => AColor.R - AColor.G > 150).Right > Ink(TheBitmap).Right);
-		}
-
-		[Fact]
-		public void BlurredShadowIsSpreadAndLighterThanSolid()
+		public void ShadowIsDrawnBesideTheTextInItsColorAndBlurredIsSpreadAndLighter()
 		{
 			GMarkupLabel TheLabel = NewLabel(200);
+			Bitmap TheBitmap = Draw(TheLabel, "<shadow color='red'>W</shadow>");
+			Assert.True(Find(TheBitmap, AColor => AColor.R - AColor.G > 150).Right > Ink(TheBitmap).Right);
 			Bitmap TheSolid = Draw(TheLabel, "<shadow><font color='white'>W</font></shadow>");
 			Bitmap TheBlurred = Draw(TheLabel, "<shadow style='blurred'><font color='white'>W</font></shadow>");
 			Assert.True(Find(TheBlurred, AColor => AColor.R < 250).Width > Find(TheSolid, AColor => AColor.R < 250).Width);

@@ -138,7 +138,7 @@ namespace GFramework.WinForm
 						string TheSize = TheReader.GetAttribute("size");
 						if (TheReader.Name == "font")
 						{
-							TheStyle.Font = new Font(TheReader.GetAttribute("face") ?? TheStyle.Font.FontFamily.Name, TheSize == null ? TheStyle.Font.Size : float.Parse(TheSize), TheStyle.Font.Style);
+							TheStyle.Font = new Font(TheReader.GetAttribute("face") ?? TheStyle.Font.FontFamily.Name, TheSize == null ? TheStyle.Font.Size : XmlConvert.ToSingle(TheSize), TheStyle.Font.Style);
 							TheStyle.Color = TheColor == null ? TheStyle.Color : ColorTranslator.FromHtml(TheColor);
 						}
 						else if (TheReader.Name == "b")
@@ -170,7 +170,7 @@ namespace GFramework.WinForm
 					}
 				}
 			}
-			catch (XmlException)
+			catch (Exception)
 			{
 				m_Words.Clear();
 				AddWords(Text, TheBase, false);
