@@ -182,7 +182,7 @@ namespace GFramework.WinForm
 			{
 				style.Anchor.Text += text;
 			}
-			string[] TheParts = text.Split((char[])null);
+			string[] TheParts = text.Split();
 			for (int i = 0; i < TheParts.Length; i++)
 			{
 				space |= i > 0;
